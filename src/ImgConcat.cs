@@ -47,9 +47,10 @@ namespace Mosaictor
                     }
                     catch(ArgumentNullException)
                     {
-                        // A null tile is replaced with the one above it; if the null is in the
-                        // first row, y - 1 is out of range and this throws.
-                        g.DrawImage(source[y - 1, x], x * pSize.Width, y * pSize.Height);
+                        // A null tile is replaced with the one above it; in the first row, or
+                        // under another null tile, the cell stays empty.
+                        if (y > 0 && source[y - 1, x] != null)
+                            g.DrawImage(source[y - 1, x], x * pSize.Width, y * pSize.Height);
                         cPos.X += (int)pSize.Height;
                     }
                 }

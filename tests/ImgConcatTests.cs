@@ -39,5 +39,18 @@ namespace Mosaictor.Tests
             Assert.Equal(3, placed);
             Assert.Equal(Color.Red.ToArgb(), ret.GetPixel(1, 3).ToArgb());
         }
+
+        [Fact]
+        public void ConcatLeavesANullTileEmptyInTheFirstRowOrUnderANull()
+        {
+            Bitmap[,] grid = { { null, MatcherTests.Solid(Color.Lime) },
+                               { null, MatcherTests.Solid(Color.Yellow) } };
+            Bitmap ret = Concat(grid, out int placed);
+            Assert.Equal(2, placed);
+            Assert.Equal(0, ret.GetPixel(1, 1).ToArgb());
+            Assert.Equal(0, ret.GetPixel(1, 3).ToArgb());
+            Assert.Equal(Color.Lime.ToArgb(), ret.GetPixel(3, 1).ToArgb());
+            Assert.Equal(Color.Yellow.ToArgb(), ret.GetPixel(3, 3).ToArgb());
+        }
     }
 }
