@@ -28,7 +28,7 @@ namespace Mosaictor
             //start positions
             Point cPos = new Point(0, 0);
             //Size of each piece
-            SizeF pSize = new SizeF(ret.Size.Width / source.GetLength(0), ret.Size.Height / source.GetLength(1));
+            SizeF pSize = new SizeF(ret.Size.Width / source.GetLength(1), ret.Size.Height / source.GetLength(0));
             //Draw each tile on resulting img
             Graphics g = Graphics.FromImage(ret);
             for(int x = 0; x < source.GetLength(1); x++)
@@ -42,8 +42,8 @@ namespace Mosaictor
                         // pSize.
                         g.DrawImage(source[y, x], x * pSize.Width, y * pSize.Height);
                         cPos.X += (int)pSize.Height;
-                        // Raised per drawn tile and throws if nobody has subscribed.
-                        place();
+                        // Raised per drawn tile, if anybody has subscribed.
+                        place?.Invoke();
                     }
                     catch(ArgumentNullException)
                     {
@@ -56,6 +56,7 @@ namespace Mosaictor
                 }
                 cPos.Y += (int)pSize.Width;
             }
+            g.Dispose();
             Image returnImg = ret;
             return returnImg;
         }

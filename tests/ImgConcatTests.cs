@@ -1,4 +1,5 @@
 using System.Drawing;
+using System.Reflection;
 using Mosaictor;
 using Xunit;
 
@@ -28,6 +29,10 @@ namespace Mosaictor.Tests
             Assert.Equal(Color.Lime.ToArgb(), ret.GetPixel(3, 0).ToArgb());
             Assert.Equal(Color.Blue.ToArgb(), ret.GetPixel(0, 3).ToArgb());
             Assert.Equal(Color.Yellow.ToArgb(), ret.GetPixel(2, 2).ToArgb());
+            // One row of two tiles, with no tilePlaced subscriber (not even one left by Program.Main)
+            typeof(ImgConcat).GetField("place", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            Bitmap row = (Bitmap)ImgConcat.Concat(new[,] { { MatcherTests.Solid(Color.Red), MatcherTests.Solid(Color.Lime) } }, new SizeF(4, 4));
+            Assert.Equal(Color.Lime.ToArgb(), row.GetPixel(3, 1).ToArgb());
         }
 
         [Fact]
