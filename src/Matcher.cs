@@ -47,9 +47,8 @@ namespace Mosaictor
                         if (avgC.R < a.r + tolerance && avgC.R > a.r - tolerance && avgC.G < a.g + tolerance && avgC.G > a.g - tolerance && avgC.B < a.b + tolerance && avgC.B > a.b - tolerance)
                         {
                             ret[y, x] = (Bitmap)a.img;
-                            // Raised once per replaced tile; invoking it with no subscriber
-                            // throws, so a handler must be attached before calling.
-                            match();
+                            // Raised once per replaced tile, if anybody has subscribed.
+                            match?.Invoke();
                             // The first image within tolerance wins, not the closest one.
                             break;
                         }
@@ -85,7 +84,7 @@ namespace Mosaictor
                         if (IsMatch(avgC, cmpC) < tolerance * 3)
                         {
                             ret[y, x] = (Bitmap)a.img;
-                            match();
+                            match?.Invoke();
                             break;
                         }
                     }
