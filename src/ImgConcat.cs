@@ -19,12 +19,10 @@ namespace Mosaictor
         /// <returns></returns>
         public static Image Concat(Bitmap[,] source, SizeF res)
         {
-            // Despite their names, imgH holds the width and imgW the height; the Bitmap below gets
-            // them in width, height order.
-            int imgH = (int)res.Width;
-            int imgW = (int)res.Height;
+            int imgW = (int)res.Width;
+            int imgH = (int)res.Height;
             //resulting img
-            Bitmap ret = new Bitmap(imgH, imgW);
+            Bitmap ret = new Bitmap(imgW, imgH);
             //start positions
             Point cPos = new Point(0, 0);
             //Size of each piece
