@@ -55,8 +55,7 @@ namespace Mosaictor
                 cPos.Y += (int)pSize.Width;
             }
             g.Dispose();
-            Image returnImg = ret;
-            return returnImg;
+            return ret;
         }
     }
 }
